@@ -80,13 +80,13 @@ public class FeatureFieldTaskTuningTests
     [Fact]
     public void WriteStoresTheValueAndRefusesOneOutOfRange()
     {
-        viewModel.FieldTaskTuningValue.Value = 42;
+        viewModel.FieldTaskTuningValue.Value = 100;
         handler.WriteConfiguration();
-        Assert.Equal(42, DeviceValue());
+        Assert.Equal(100, DeviceValue());
 
         viewModel.FieldTaskTuningValue.Value = 101;
         Assert.Throws<ArgumentException>(() => handler.WriteConfiguration());
-        Assert.Equal(42, DeviceValue());
+        Assert.Equal(100, DeviceValue());
     }
 
     [Fact]

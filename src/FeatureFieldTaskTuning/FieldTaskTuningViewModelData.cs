@@ -43,7 +43,7 @@ namespace FeatureFieldTaskTuning
             bool compareConfiguration)
         {
             // A model of another type is never equal, whatever its parameters.
-            return (other as FieldTaskTuningViewModelData != null) && EqualsWithParams(other, compareEnable, compareConfiguration);
+            return other is FieldTaskTuningViewModelData && EqualsWithParams(other, compareEnable, compareConfiguration);
         }
 
         public override void Copy(FeatureViewModel model)

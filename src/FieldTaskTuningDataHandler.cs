@@ -56,7 +56,7 @@ internal class FieldTaskTuningDataHandler : FeatureDataHandlerBase, IFileDataHan
         if (!Model.IsValid)
         {
             string errorMessage = string.Format(
-                FeatureGenerics.FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid,
+                FeatureGenericStrings.DataHandler_Error_FeatureDataIsInvalid,
                 FeatureId);
             InvokeErrorMessage(errorMessage);
             // Invalid data still returns a FeatureData, but with no items, so nothing out of range

@@ -44,7 +44,7 @@ namespace FeatureFieldTaskTuning
         }
 
         public FeatureDataHandlerBase GetDataHandler(FeatureViewModel viewModel, 
-            Utility.IFeatures featureSet = null,
+            IFeatures featureSet = null,
             PrivilegesData privilegesData = null)
         {
             // The "as" cast yields null when given a different view model type, and the handler

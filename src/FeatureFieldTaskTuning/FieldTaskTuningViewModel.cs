@@ -16,7 +16,7 @@ namespace FeatureFieldTaskTuning
 
         public override void Copy(FeatureViewModel model)
         {
-            // Events are detached during the copy so the per-field changes don't each fire; one
+            // Events are detached during the copy so the per-field changes don't each fire; the
             // change event is raised at the end instead.
             UnsubscribeEvents();
             base.Copy(model);
